@@ -9,10 +9,9 @@ public class InstallerTests
     static readonly string DatPath = Path.GetTempPath() + "RemotePCViewer.dat";
 
     // Does what the setup package's custom action does: custom action data in Context, then Install.
-    static Hashtable Install(InstallContext context, Hashtable state)
+    static void Install(InstallContext context, Hashtable state)
     {
         new Installer1 { Context = context }.Install(state);
-        return state;
     }
 
     static InstallContext Context(params string[] keyValues)
