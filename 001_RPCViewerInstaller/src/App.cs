@@ -38,22 +38,23 @@ namespace RPCViewerInstaller
             // Flags are only ever set to true, so any one matching msiexec process decides them.
             foreach (Process p in runningMsiExecProcesses)
             {
-                ManagementObjectSearcher searcher = new
-                ManagementObjectSearcher("select CommandLine from Win32_Process where ProcessId='" + p.Id + "'");
-                foreach (ManagementObject item in searcher.Get())
+                using (ManagementObjectSearcher searcher = new
+                ManagementObjectSearcher("select CommandLine from Win32_Process where ProcessId='" + p.Id + "'"))
+                using (ManagementObjectCollection results = searcher.Get())
+                foreach (ManagementObject item in results)
                 {
-                    // A null CommandLine throws here and ends the whole scan.
-                    string cmdline = item["CommandLine"].ToString();
+                    // A CommandLine that reads as null counts as empty, and the scan goes on.
+                    string cmdline = item["CommandLine"]?.ToString() ?? string.Empty;
                     var lines = cmdline.Split(' ');
                     MSIInstallerLog.WriteLogFile($"Cmd info [{item["CommandLine"]}]");
-                    // Contains compares whole space-separated tokens exactly and case-sensitively,
-                    // so a switch counts only when it stands alone. Because of the else, a silent
-                    // command line never sets bOverride.
-                    if (lines.Contains("/qn") || lines.Contains("/quiet"))
+                    // A switch counts only when it stands alone as a space-separated token, in any
+                    // case; a reinstall property counts when it is assigned. Because of the else, a
+                    // silent command line never sets bOverride.
+                    if (lines.Contains("/qn", StringComparer.OrdinalIgnoreCase) || lines.Contains("/quiet", StringComparer.OrdinalIgnoreCase))
                     {
                         bSilent = true;
                     }
-                    else if (lines.Contains("REINSTALMODE") || lines.Contains("REINSTALL"))
+                    else if (lines.Any(l => l.StartsWith("REINSTALLMODE=") || l.StartsWith("REINSTALL=")))
                     {
                         bOverride = true;
                     }
